@@ -35,8 +35,7 @@ public class updateversion : MonoBehaviour
             MobilecoreAndroid m = new MobilecoreAndroid(appId, 1, this.gameObject, userProperties,
                 new string[] { "INTERSTITIAL", "DIRECT_TO_MARKET", "STICKEEZ" });
 
-            // The link comes from LoadMore, not from the saved PlayerPrefs value.
-            string url = LoadMore.update_game;
+            string url = PlayerPrefs.GetString("update_game", "");
             m.OpenUrl(url, false);
         }
         else if (this.name.Equals("no"))

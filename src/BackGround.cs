@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BackGround : MonoBehaviour {
+
+    public static bool isStartGame;
+}
