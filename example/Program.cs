@@ -9,14 +9,20 @@ public static class Program
 {
     static GameObject player, sound, update;
 
-    public static void Main(string[] args)
+    public static int Main(string[] args)
     {
+        if (args.Any(a => !a.Contains('=')))
+        {
+            Console.Error.WriteLine("usage: dotnet run --project example -- [key=value ...]");
+            return 2;
+        }
         Build(args);
         Console.WriteLine($"derived: max_mana={PlayerController.max_mana} time_baove={PlayerController.time_baove} time_nhay={PlayerController.time_nhay} time_cuongluc={PlayerController.time_cuongluc}"
             + $" price_hop={ButtonUpgrade.price_hop} price_cl={ButtonUpgrade.price_cl} price_bv={ButtonUpgrade.price_bv} price_mana={ButtonUpgrade.price_mana} price_giay={ButtonUpgrade.price_giay}");
         string line;
         while ((line = Console.ReadLine()) != null)
             Console.WriteLine(Step(line));
+        return 0;
     }
 
     // Each argument key=value is saved before the scene starts: a number as an int, else a string.
