@@ -89,6 +89,7 @@ public static class Program
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string arg = w.Length > 1 ? w[1] : "";
+        GameObject target = Engine.objects.FirstOrDefault(o => o.name == arg);
         int frames = 1;
         switch (w.FirstOrDefault())
         {
@@ -102,8 +103,8 @@ public static class Program
             case "hit" when arg != "": player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Other(arg) }); break;
             case "send" when arg != "": player.SendMessage(arg); break;
             case "wait" when int.TryParse(arg, out frames) && frames > 0: break;
-            case "click" when Engine.objects.Any(o => o.name == arg):
-                Vector3 at = Engine.objects.First(o => o.name == arg).transform.position, cam = Camera.main.transform.position;
+            case "click" when target != null:
+                Vector3 at = target.transform.position, cam = Camera.main.transform.position;
                 Input.mousePosition = new Vector3(at.x - cam.x, at.y - cam.y, 0);
                 Input.mouseDown = true;
                 break;
