@@ -393,6 +393,7 @@ public class PlayerController : MonoBehaviour
             // The timer is refreshed even when the shield is already active.
             time_p = time_baove;
             item_p.SetActive(true);
+            item_p.GetComponent<Animator>().speed = 0;
             other.gameObject.transform.parent.GetComponent<AudioSource>().Play();
             Destroy(other.gameObject);
 
@@ -401,6 +402,7 @@ public class PlayerController : MonoBehaviour
         {
             time_cl = time_cuongluc;
             item_cl.SetActive(true);
+            item_cl.GetComponent<Animator>().speed = 0;
             isSuper = true;
             other.gameObject.transform.parent.GetComponent<AudioSource>().Play();
             Destroy(other.gameObject);
@@ -411,6 +413,7 @@ public class PlayerController : MonoBehaviour
             default_num_jump = 2;
             time_g = time_nhay;
             item_giay.SetActive(true);
+            item_giay.GetComponent<Animator>().speed = 0;
             other.gameObject.transform.parent.GetComponent<AudioSource>().Play();
             Destroy(other.gameObject);
 
