@@ -222,15 +222,15 @@ public class PlayerController : MonoBehaviour
         if (!isDie && mana >= mana_dat_nam)
         {
             mana = mana - mana_dat_nam;
-            NumText t = text_mana.GetComponent<NumText>(); ;
+            NumText t = text_mana.GetComponent<NumText>();
             t.UpdateMana(mana);
             
             if (facingRight)
             {
-                GameObject temp = (GameObject)Instantiate(nam, new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z), Quaternion.identity);
+                Instantiate(nam, new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z), Quaternion.identity);
             }else
             {
-                GameObject temp = (GameObject)Instantiate(nam, new Vector3(transform.position.x - 0.2f, transform.position.y, transform.position.z), Quaternion.identity);
+                Instantiate(nam, new Vector3(transform.position.x - 0.2f, transform.position.y, transform.position.z), Quaternion.identity);
 
             }
            
@@ -239,7 +239,7 @@ public class PlayerController : MonoBehaviour
 
     public void UpdateTextMana()
     {
-        NumText t = text_mana.GetComponent<NumText>(); ;
+        NumText t = text_mana.GetComponent<NumText>();
         t.UpdateMana(mana);
     }
 
